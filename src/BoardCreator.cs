@@ -1,0 +1,197 @@
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+
+public class BoardCreator : MonoBehaviour {
+
+	static List<GameObject> boardPool = new List<GameObject>();
+	static List<GameObject> emptyBoardPool = new List<GameObject>();
+	static List<GameObject> blackBoardPool = new List<GameObject>();
+
+	public GameObject boardPrefab;
+	public GameObject emptyBoardPrefab;
+
+	public GameObject blackBoardPrefab;
+
+	public Material[] allMaterials;
+	private Sequence sequence;
+
+    private int blackCount = 1;
+    public void setBlackCount(int count)
+    {
+        blackCount = count;
+    }
+	public void init(bool isRotate = true)
+    {
+		List<float> randomList = new List<float>(16);
+
+        for (int i = 0; i < 16; i++) {
+			randomList.Add(360f / 16 * i);
+		}
+
+		float randomAngel = 0;
+		float duration = 2;
+		switch (blackCount) {
+			case 1:
+
+                randomAngel = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
+                duration = Random.Range(2f, 3f);
+                AddBlackBoard(randomAngel).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+				break;
+			case 2:
+
+                randomAngel = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
+                duration = Random.Range(3f, 5f);
+                AddBlackBoard(randomAngel).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngel+180).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+
+				break;
+			case 3:
+
+                randomAngel = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
+                duration = Random.Range(4f, 6f);
+                AddBlackBoard(randomAngel).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngel + 120).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngel + 240).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+
+				break;
+			case 4:
+
+                randomAngel = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
+                duration = Random.Range(4f, 6f);
+                AddBlackBoard(randomAngel).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngel + 90).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngel + 180).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngel + 270).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+
+				break;
+		}
+
+		int count = allMaterials.Length;
+		List<Material> materials = new List<Material>(allMaterials);
+
+		List<Material> usedTemp = new List<Material>(5);
+		for (int j = 0; j < 5; j++) {
+			int random = Random.Range(0, materials.Count);
+			usedTemp.Add(materials[random]);
+			materials.RemoveAt(random);
+		}
+		GameObject parent;
+		for (int i = 0; i < count; i++) {
+			parent = new GameObject("board" + i);
+			parent.transform.parent = transform;
+			parent.transform.localPosition = Vector3.zero;
+			parent.gameObject.tag = "AddScore"; // 碰到此黑板增加分数,包含白板 -- 白板用的预制体不同
+			GameObject tempObj;
+			int childCount = Random.Range(2, 4);
+			for (int j = 0; j < childCount; j++) {
+				if (boardPool.Count > 0) {
+					tempObj = boardPool[0];
+					tempObj.SetActive(true);
+					boardPool.Remove(tempObj);
+				} else {
+					tempObj = Instantiate(boardPrefab) as GameObject;
+				}
+
+
+                tempObj.transform.parent = parent.transform;
+				tempObj.transform.localPosition = Vector3.zero;
+				tempObj.transform.eulerAngles = new Vector3(0, randomList[j], 0);
+				tempObj.GetComponent<MeshRenderer>().material = usedTemp[i];
+			}
+			randomList.RemoveRange(0, childCount);
+
+		}
+
+		count = randomList.Count;
+		parent = new GameObject("emptyboard");
+		parent.transform.parent = transform;
+		parent.transform.localPosition = Vector3.zero;
+		parent.gameObject.tag = "EmptyBoard";
+		GameObject tempObj2;
+		for (int i = 0; i < count; i++) {
+			if (emptyBoardPool.Count > 0) {
+				tempObj2 = emptyBoardPool[0];
+				tempObj2.SetActive(true);
+				emptyBoardPool.Remove(tempObj2);
+			} else {
+				tempObj2 = Instantiate(emptyBoardPrefab) as GameObject;
+			}
+			tempObj2.transform.parent = parent.transform;
+			tempObj2.transform.localPosition = Vector3.zero;
+			tempObj2.transform.eulerAngles = new Vector3(0, randomList[i], 0);
+		}
+		randomList.RemoveRange(0, count);
+
+		transform.Rotate(0, Random.Range(0, 360), 0);
+	}
+
+	Transform AddBlackBoard(float angel)
+    {
+        GameObject parent = new GameObject("BlackBoard");
+        parent.transform.parent = transform;
+        parent.transform.localPosition = Vector3.zero;
+        parent.gameObject.tag = "BlackBoard";
+        GameObject tempObj;
+        if (blackBoardPool.Count > 0) {
+            tempObj = blackBoardPool[0];
+            tempObj.SetActive(true);
+            blackBoardPool.Remove(tempObj);
+        } else {
+            tempObj = Instantiate(blackBoardPrefab) as GameObject;
+        }
+        tempObj.transform.parent = parent.transform;
+        tempObj.transform.localPosition = Vector3.zero;
+        tempObj.transform.eulerAngles = new Vector3(0, angel, 0);
+
+        return parent.transform;
+    }
+
+	public void RecycleBoards() {
+		if (sequence != null) {
+			sequence.Kill();
+			sequence = null;
+		}
+		for (int i = transform.childCount - 1; i >= 0; i--) {
+			Transform parent = transform.GetChild(i);
+			RecycleSameColorBoards(parent.gameObject);
+		}
+		gameObject.SetActive(false);
+	}
+	public void BombBoards() {
+		for (int i = transform.childCount - 1; i >= 0; i--) {
+			Transform boardParent = transform.GetChild(i);
+			boardParent.SetParent(null);
+			Vector3 speed = boardParent.GetChild(0).GetChild(0).position;
+			speed.y = 0;
+			Vector3 endPos = speed.normalized * 10;
+			endPos.y = boardParent.position.y;
+			Sequence seq = DOTween.Sequence();
+			seq.Append(boardParent.DOMove(endPos, 1f).SetEase(Ease.InExpo));
+			seq.AppendCallback (()=>{ RecycleSameColorBoards(boardParent.gameObject); });
+
+		}
+	}
+
+	public void RecycleSameColorBoards(GameObject board) {
+		for (int i = board.transform.childCount - 1; i >= 0; i--) {
+			Transform tempObj = board.transform.GetChild(i);
+			tempObj.SetParent(null);
+			tempObj.gameObject.SetActive(false);
+			if (board.CompareTag("EmptyBoard") || board.CompareTag("EmptyBoardAddedScore"))
+            {
+				emptyBoardPool.Add(tempObj.gameObject);
+			}
+            else if (board.CompareTag("BlackBoard"))
+            {
+                blackBoardPool.Add(tempObj.gameObject);
+            }
+            else {
+				boardPool.Add(tempObj.gameObject);
+			}
+		}
+		board.transform.SetParent(null);
+		Destroy(board.gameObject);
+	}
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class GameLogic : MonoBehaviour {
+
+    /// <summary>
+    /// 碰撞
+    /// </summary>
+	public virtual void OnBallCollisonEnter(Collider other) {
+	}
+}

@@ -1,0 +1,242 @@
+using DG.Tweening;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class HardBoardCreator : MonoBehaviour
+{
+    public GameObject boardPrefab;
+
+    public GameObject emptyBoardPrefab;
+    public GameObject blackBoardPrefab;
+
+    public Material[] allMaterials;
+
+    private static List<GameObject> boardPool = new List<GameObject>();
+    private static List<GameObject> emptyBoardPool = new List<GameObject>();
+    private static List<GameObject> blackBoardPool = new List<GameObject>();
+
+    Sequence sequence = null;
+
+    private int blackCount = 1;
+
+    public void setBlackCount(int count)
+    {
+        blackCount = count;
+    }
+
+    public void init()
+    {
+        List<float> angels = new List<float>(16);
+        for (int i = 0; i < 16; i++)
+        {
+            angels.Add(22.5f * i);
+        }
+
+        //get start positon
+        float startAngel = 0;
+        float time = 2f;
+        switch (blackCount)
+        {
+            case 1:
+                startAngel = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
+                time = UnityEngine.Random.Range(2f, 3f);
+                AddBlackBoard(startAngel).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                break;
+            case 2:
+
+                startAngel = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
+                time = UnityEngine.Random.Range(3f, 5f);
+                AddBlackBoard(startAngel).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngel + 180f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+
+
+                break;
+            case 3:
+
+                startAngel = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
+                time = UnityEngine.Random.Range(4f, 6f);
+                AddBlackBoard(startAngel).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngel + 120f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngel + 240f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+
+
+                break;
+            case 4:
+                startAngel = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
+                time = UnityEngine.Random.Range(4f, 6f);
+                AddBlackBoard(startAngel).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngel + 90f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngel + 180f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngel + 270f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                break;
+        }
+
+
+
+        //get color;
+        int count = allMaterials.Length;
+
+        List<Material> AllMaterials = new List<Material>(allMaterials);
+
+        List<Material> materials = new List<Material>(5);
+        for (int i = 0; i < 5; i++)
+        {
+            int index = UnityEngine.Random.Range(0, AllMaterials.Count);
+            materials.Add(AllMaterials[index]);
+            AllMaterials.RemoveAt(index);
+
+        }
+
+        //empty board count
+        count = UnityEngine.Random.Range(1, 3);
+        GameObject parentObj = null;
+
+        parentObj = new GameObject("emptyboard");
+        parentObj.transform.parent = this.transform;
+        parentObj.transform.localPosition = Vector3.zero;
+        parentObj.gameObject.tag = "EmptyBoard";
+        for (int i = 0; i < count; i++)
+        {
+            GameObject board;
+            if (emptyBoardPool.Count > 0)
+            {
+                board = emptyBoardPool[0];
+                board.SetActive(true);
+                emptyBoardPool.Remove(board);
+            }
+            else
+            {
+                board = Instantiate(emptyBoardPrefab);
+            }
+
+            board.transform.parent = parentObj.transform;
+            board.transform.localPosition = Vector3.zero;
+            board.transform.eulerAngles = new Vector3(0, angels[i], 0);
+        }
+        angels.RemoveRange(0, count);
+
+
+        // add score boards
+
+
+
+        count = angels.Count;
+        for (int i = 0; i < count; i++)
+        {
+            parentObj = new GameObject("board" + i);
+            parentObj.transform.parent = this.transform;
+            parentObj.transform.localPosition = Vector3.zero;
+            parentObj.gameObject.tag = "AddScore";
+
+            GameObject board;
+            if (boardPool.Count > 0)
+            {
+                board = boardPool[0];
+                board.SetActive(true);
+                boardPool.Remove(board);
+            }
+            else
+            {
+                board = Instantiate(boardPrefab);
+            }
+
+            board.transform.parent = parentObj.transform;
+            board.transform.localPosition = Vector3.zero;
+            board.transform.eulerAngles = new Vector3(0, angels[i], 0);
+            board.GetComponent<MeshRenderer>().material = materials[i % materials.Count];
+        }
+
+        angels.RemoveRange(0, count);
+        this.transform.Rotate(0, UnityEngine.Random.Range(0, 360), 0);
+    }
+
+    private Transform AddBlackBoard(float angel)
+    {
+
+        GameObject parentObj = new GameObject("BlackBoard");
+        parentObj.transform.parent = this.transform;
+        parentObj.transform.localPosition = Vector3.zero;
+        parentObj.gameObject.tag = "BlackBoard";
+        GameObject board;
+        if (blackBoardPool.Count > 0)
+        {
+            board = blackBoardPool[0];
+            board.SetActive(true);
+            blackBoardPool.Remove(board);
+        }
+        else
+        {
+            board = Instantiate(blackBoardPrefab);
+        }
+
+        board.transform.parent = parentObj.transform;
+        board.transform.localPosition = Vector3.zero;
+        board.transform.eulerAngles = new Vector3(0, angel, 0);
+
+        return parentObj.transform;
+
+    }
+
+    public void RecycleBoards()
+    {
+        if (sequence != null)
+        {
+            sequence.Kill();
+            sequence = null;
+        }
+
+        for (int i = transform.childCount - 1; i >= 0; i--)
+        {
+            Transform child = transform.GetChild(i);
+            RecycleSameColorBoards(child.gameObject);
+        }
+
+        gameObject.SetActive(false);
+    }
+
+    public void BombBoards()
+    {
+        for (int i = transform.childCount - 1; i >= 0; i--)
+        {
+            Transform boardParent = transform.GetChild(i);
+            boardParent.SetParent(null);
+
+            Vector3 pos = boardParent.GetChild(0).GetChild(0).position;
+            pos.y = 0f;
+            Vector3 to = pos.normalized * 10f;
+            to.y = boardParent.position.y;
+            Sequence sq = DOTween.Sequence();
+            sq.Append(boardParent.DOMove(to, 1f).SetEase(Ease.OutQuart));
+            sq.AppendCallback(() =>
+            {
+                RecycleSameColorBoards(boardParent.gameObject);
+            });
+        }
+    }
+
+    public void RecycleSameColorBoards(GameObject board)
+    {
+        for (int i = board.transform.childCount - 1; i >= 0; i--)
+        {
+            Transform child = board.transform.GetChild(i);
+            child.SetParent(null);
+            child.gameObject.SetActive(false);
+
+
+            if (board.CompareTag("EmptyBoard") || board.CompareTag("EmptyBoardAddedScore"))
+            {
+                emptyBoardPool.Add(child.gameObject);
+            }
+            else if (board.CompareTag("BlackBoard"))
+            {
+                blackBoardPool.Add(child.gameObject);
+            }
+            else
+            {
+                boardPool.Add(child.gameObject);
+            }
+        }
+        board.transform.SetParent(null);
+        Destroy(board);
+    }
+}

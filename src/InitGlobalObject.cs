@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class InitGlobalObject : MonoBehaviour {
+
+	public GameObject audioManagerPrefab;
+	public GameObject crossPlatformPrefab;
+	public GameObject leanLocalizationPrefab;
+
+	void Awake() {
+
+		GameObject audioManagerGameObject = GameObject.Find (audioManagerPrefab.name);
+		if (audioManagerGameObject == null) {
+			audioManagerGameObject = Instantiate (audioManagerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			audioManagerGameObject.name = audioManagerPrefab.name;
+			DontDestroyOnLoad (audioManagerGameObject);
+		}
+
+		GameObject crossPlatformGameObject = GameObject.Find (crossPlatformPrefab.name);
+		if (crossPlatformGameObject == null) {
+			crossPlatformGameObject = Instantiate (crossPlatformPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			crossPlatformGameObject.name = crossPlatformPrefab.name;
+			DontDestroyOnLoad (crossPlatformGameObject);
+		}
+
+		GameObject leanLocalizationGameObject = GameObject.Find (leanLocalizationPrefab.name);
+		if (leanLocalizationGameObject == null) {
+			leanLocalizationGameObject = Instantiate (leanLocalizationPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			leanLocalizationGameObject.name = leanLocalizationPrefab.name;
+			DontDestroyOnLoad (leanLocalizationGameObject);
+		}
+	}
+}
