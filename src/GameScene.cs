@@ -20,22 +20,21 @@ public static class GameScene
 
     public static void Load()
     {
-        Material[] colors =
+        string[] colorNames = { "red", "yellow", "green", "blue", "purple" };
+        Color[] colorValues =
         {
-            new Material("red", new Color(0.9f, 0.2f, 0.2f)),
-            new Material("yellow", new Color(0.95f, 0.8f, 0.1f)),
-            new Material("green", new Color(0.2f, 0.8f, 0.3f)),
-            new Material("blue", new Color(0.2f, 0.4f, 0.9f)),
-            new Material("purple", new Color(0.6f, 0.3f, 0.8f)),
+            new Color(0.9f, 0.2f, 0.2f), new Color(0.95f, 0.8f, 0.1f), new Color(0.2f, 0.8f, 0.3f),
+            new Color(0.2f, 0.4f, 0.9f), new Color(0.6f, 0.3f, 0.8f),
         };
-        Material[] backgrounds =
+        //小球和木板共用的5种颜色，以及每种颜色对应的较暗的背景
+        Material[] colors = new Material[colorNames.Length];
+        Material[] backgrounds = new Material[colorNames.Length];
+        for (int i = 0; i < colorNames.Length; i++)
         {
-            new Material("red_background", new Color(0.4f, 0.1f, 0.1f)),
-            new Material("yellow_background", new Color(0.4f, 0.35f, 0.05f)),
-            new Material("green_background", new Color(0.1f, 0.35f, 0.15f)),
-            new Material("blue_background", new Color(0.1f, 0.15f, 0.4f)),
-            new Material("purple_background", new Color(0.25f, 0.1f, 0.35f)),
-        };
+            Color c = colorValues[i];
+            colors[i] = new Material(colorNames[i], c);
+            backgrounds[i] = new Material(colorNames[i] + "_background", new Color(c.r * 0.4f, c.g * 0.4f, c.b * 0.4f));
+        }
         Material black = new Material("black", new Color(0f, 0f, 0f));
         Material white = new Material("white", new Color(1f, 1f, 1f));
         Material clear = new Material("clear", new Color(1f, 1f, 1f, 0f));

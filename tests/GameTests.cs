@@ -312,14 +312,11 @@ public class GameTests
     }
 
     [Fact]
-    public void J13_J16_LeaderboardAndRateButtons()
+    public void J13_TheLeaderboardButtonShowsTheLeaderboard()
     {
         Start();
         Run("press LeaderboardButton");
-        Run("press RateButton");
-        string log = Log();
-        Assert.Contains("BasePlatformUtils.ShowLeaderboard", log);
-        Assert.Contains("BasePlatformUtils.RateGame", log);
+        Assert.Contains("BasePlatformUtils.ShowLeaderboard", Log());
     }
 
     [Fact]
@@ -348,6 +345,14 @@ public class GameTests
             Assert.False(Program.Visible("ScreenADLoaddingDialog"));
             Assert.Equal(1, PlayerPrefs.GetInt(ADManager.KEY_AD_REMOVED));
         }
+    }
+
+    [Fact]
+    public void J16_TheRateButtonAsksToRate()
+    {
+        Start();
+        Run("press RateButton");
+        Assert.Contains("BasePlatformUtils.RateGame", Log());
     }
 
     [Fact]

@@ -21,7 +21,7 @@ namespace UnityEngine
             Time.time += deltaTime;
             foreach (MonoBehaviour behaviour in LiveBehaviours())
             {
-                if (!behaviour.started)
+                if (!behaviour.started && behaviour.live)
                 {
                     behaviour.started = true;
                     behaviour.Call("Start", null);
