@@ -455,9 +455,14 @@ namespace UnityEngine
             return children[index];
         }
 
-        // Keeps the world pose; null moves the object to the scene's root.
+        // Keeps the world pose; null moves the object to the scene's root. The same parent again
+        // changes nothing.
         public void SetParent(Transform parent)
         {
+            if (parent != null && parent == parent_)
+            {
+                return;
+            }
             Vector3 worldPosition = position;
             Quaternion worldRotation = rotation;
             Detach();
