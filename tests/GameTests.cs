@@ -291,7 +291,8 @@ public class GameTests
         Assert.True(Program.Visible("StartPanel"));
         Assert.False(Program.Visible("OverPanel"));
         Assert.Equal(-3.8f, ball.position.y, 3);
-        Assert.Equal(-6.9f, Program.PiecesBelowBall(out float height) == null ? 0f : height, 3);
+        Program.PiecesBelowBall(out float height);
+        Assert.Equal(-6.9f, height, 3);
     }
 
     [Fact]
