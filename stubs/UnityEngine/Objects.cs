@@ -266,10 +266,15 @@ namespace UnityEngine
             }
         }
 
-        // Runs OnDisable and OnDestroy as the object leaves the scene.
+        // Runs OnDisable and then OnDestroy through the subtree as the object leaves the scene.
         internal void Release()
         {
             Sleep();
+            CallOnDestroy();
+        }
+
+        private void CallOnDestroy()
+        {
             foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().Where(b => b.awoken).ToList())
             {
                 behaviour.awoken = false;
@@ -277,7 +282,7 @@ namespace UnityEngine
             }
             foreach (Transform child in transform.children.ToList())
             {
-                child.gameObject.Release();
+                child.gameObject.CallOnDestroy();
             }
         }
 
