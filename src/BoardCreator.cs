@@ -23,6 +23,9 @@ public class BoardCreator : MonoBehaviour {
     }
 	public void init(bool isRotate = true)
     {
+		boardPool.RemoveAll(board => board == null);
+		emptyBoardPool.RemoveAll(board => board == null);
+		blackBoardPool.RemoveAll(board => board == null);
 		List<float> randomList = new List<float>(16);
 
         for (int i = 0; i < 16; i++) {
@@ -77,7 +80,7 @@ public class BoardCreator : MonoBehaviour {
 			materials.RemoveAt(random);
 		}
 		GameObject parent;
-		for (int i = 0; i < count; i++) {
+		for (int i = 0; i < usedTemp.Count; i++) {
 			parent = new GameObject("board" + i);
 			parent.transform.parent = transform;
 			parent.transform.localPosition = Vector3.zero;

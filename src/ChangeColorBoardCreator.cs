@@ -10,6 +10,9 @@ public class ChangeColorBoardCreator : MonoBehaviour
     static List<GameObject> emptyBoardPool = new List<GameObject>();
     public void init(bool hasSpace)
     {
+        boardPool.RemoveAll(board => board == null);
+        changeColorPool.RemoveAll(board => board == null);
+        emptyBoardPool.RemoveAll(board => board == null);
         List<float> randomList = new List<float>(16);
         for (int i = 0; i < 16; i++)
         {

@@ -26,6 +26,9 @@ public class HardBoardCreator : MonoBehaviour
 
     public void init()
     {
+        boardPool.RemoveAll(board => board == null);
+        emptyBoardPool.RemoveAll(board => board == null);
+        blackBoardPool.RemoveAll(board => board == null);
         List<float> angels = new List<float>(16);
         for (int i = 0; i < 16; i++)
         {

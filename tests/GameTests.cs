@@ -177,6 +177,14 @@ public class GameTests
         Transform[] created = Enumerable.Range(0, container.childCount).Select(container.GetChild).ToArray();
         Assert.Contains(created, b => b.GetComponent<HardBoardCreator>() != null);
         Assert.Contains(created, b => b.GetComponent<ChangeColorBoardCreator>() != null);
+        // A board prefab given more than five colours still makes its ring from five of them.
+        BoardCreator creator = UnityEngine.Object.Instantiate(stuffManager.boardPrefab).GetComponent<BoardCreator>();
+        creator.allMaterials = creator.allMaterials.Append(new Material("extra", default(Color))).ToArray();
+        creator.init();
+        Assert.Equal(16, Enumerable.Range(0, creator.transform.childCount).Select(creator.transform.GetChild).Where(b => !b.gameObject.CompareTag("BlackBoard")).Sum(b => b.childCount));
+        // The scene loads again after boards went back into the static pools.
+        Load(seed: 10);
+        Assert.Equal(4, GameObject.Find("BoardContainer").transform.childCount);
     }
 
     [Fact]

@@ -46,13 +46,14 @@ namespace UnityEngine
             Input.keysDown.Clear();
         }
 
-        // Destroys every object in the scene, with OnDisable and OnDestroy, and resets the clock
-        // and input. Objects that scripts keep in static lists survive and can be put back.
+        // Destroys every object in the scene, with OnDisable and OnDestroy, as a scene load does,
+        // and resets the clock and input. Objects that scripts keep in static lists stay destroyed.
         public static void ClearScene()
         {
             foreach (GameObject root in roots.ToList())
             {
                 root.Release();
+                root.MarkDestroyed();
             }
             roots.Clear();
             invokes.Clear();

@@ -2,7 +2,7 @@
  * Stand-in for the Unity engine's object model: Object, GameObject, Component, Behaviour,
  * MonoBehaviour, Transform and RectTransform, with one scene, messages sent by name, Instantiate
  * and Destroy. It keeps the hierarchy and the world and local poses, and it wakes and sleeps
- * components as Unity does. It loads no scene or prefab files, and it has no layers, coroutines,
+ * components as Unity does. A destroyed object equals null, and SetActive on one throws. It loads no scene or prefab files, and it has no layers, coroutines,
  * script execution order, static batching or scene loading.
  */
 using System;
@@ -16,6 +16,28 @@ namespace UnityEngine
     {
         public string name;
         internal bool destroyed;
+
+        public static bool operator ==(Object x, Object y)
+        {
+            bool xNull = ReferenceEquals(x, null) || x.destroyed;
+            bool yNull = ReferenceEquals(y, null) || y.destroyed;
+            return xNull || yNull ? xNull && yNull : ReferenceEquals(x, y);
+        }
+
+        public static bool operator !=(Object x, Object y)
+        {
+            return !(x == y);
+        }
+
+        public override bool Equals(object other)
+        {
+            return base.Equals(other);
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
 
         public static T Instantiate<T>(T original) where T : Object
         {
@@ -124,6 +146,13 @@ namespace UnityEngine
         }
     }
 
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
+    }
+
     public class GameObject : Object
     {
         public string tag = "Untagged";
@@ -204,6 +233,10 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
+            if (destroyed)
+            {
+                throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
+            }
             if (activeSelf == value)
             {
                 return;
@@ -289,6 +322,7 @@ namespace UnityEngine
         internal void MarkDestroyed()
         {
             destroyed = true;
+            components.ForEach(c => c.destroyed = true);
             foreach (Transform child in transform.children)
             {
                 child.gameObject.MarkDestroyed();
