@@ -50,7 +50,9 @@ public class CrossPlatform : MonoBehaviour {
 		OnShareGameFinishedEvent = new UnityEvent();
 
 		loaddingDialog = GameObject.Find("ScreenADLoaddingDialog");
-		loaddingDialog.SetActive(false);
+		if (loaddingDialog != null) {
+			loaddingDialog.SetActive(false);
+		}
 
 		this.gameObject.transform.localScale = new Vector3(1,1,1);
 	}

@@ -444,6 +444,7 @@ public class GameLogicDash : GameLogic
         if (score > best)
         {
             GamePlayerPrefs.SetInt("best_score_dashmode", score);
+            bestText.text = score.ToString();
             CrossPlatform.Instance.PostScore(score, "LEADERBOARD_SCORE_ID");
 
 

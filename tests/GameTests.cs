@@ -246,7 +246,7 @@ public class GameTests
         Assert.False(Program.Visible("OverPanel"));
         Run("wait 0.2");
         Assert.True(Program.Visible("OverPanel"));
-        Assert.Equal("0", Text("BestText"));
+        Assert.Equal("2", Text("BestText"));
         Assert.Equal("3", Text("CountdownText"));
         Assert.Equal(2, PlayerPrefs.GetInt(GameConstants.best_score_dashmode));
         Assert.Contains("BasePlatformUtils.PostScore", Log());
