@@ -77,7 +77,7 @@ namespace DG.Tweening
 
         internal override float Run(float time)
         {
-            if (target != null && target.gameObject.destroyed)
+            if (target is not null && target.gameObject.destroyed)
             {
                 killed = true;
             }

@@ -52,8 +52,7 @@ namespace UnityEngine
         {
             foreach (GameObject root in roots.ToList())
             {
-                root.Release();
-                root.MarkDestroyed();
+                Object.Destroy(root);
             }
             roots.Clear();
             invokes.Clear();

@@ -2,8 +2,9 @@
  * Stand-in for the Unity engine's object model: Object, GameObject, Component, Behaviour,
  * MonoBehaviour, Transform and RectTransform, with one scene, messages sent by name, Instantiate
  * and Destroy. It keeps the hierarchy and the world and local poses, and it wakes and sleeps
- * components as Unity does. A destroyed object equals null, and SetActive on one throws. It loads no scene or prefab files, and it has no layers, coroutines,
- * script execution order, static batching or scene loading.
+ * components as Unity does. A destroyed object equals null, and SetActive on one throws. It loads
+ * no scene or prefab files, and it has no layers, coroutines, script execution order, static
+ * batching or scene loading.
  */
 using System;
 using System.Collections.Generic;
