@@ -54,7 +54,6 @@ namespace UnityEngine
             {
                 Object.Destroy(root);
             }
-            roots.Clear();
             invokes.Clear();
             inside.Clear();
             Time.time = 0f;
