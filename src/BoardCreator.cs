@@ -26,61 +26,61 @@ public class BoardCreator : MonoBehaviour {
 		boardPool.RemoveAll(board => board == null);
 		emptyBoardPool.RemoveAll(board => board == null);
 		blackBoardPool.RemoveAll(board => board == null);
-		List<float> randomList = new List<float>(16);
+		List<float> angles = new List<float>(16);
 
         for (int i = 0; i < 16; i++) {
-			randomList.Add(360f / 16 * i);
+			angles.Add(360f / 16 * i);
 		}
 
-		float randomAngel = 0;
+		float randomAngle = 0;
 		float duration = 2;
 		switch (blackCount) {
 			case 1:
 
-                randomAngel = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
+                randomAngle = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
                 duration = Random.Range(2f, 3f);
-                AddBlackBoard(randomAngel).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngle).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
 				break;
 			case 2:
 
-                randomAngel = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
+                randomAngle = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
                 duration = Random.Range(3f, 5f);
-                AddBlackBoard(randomAngel).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(randomAngel+180).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngle).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngle+180).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
 
 				break;
 			case 3:
 
-                randomAngel = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
+                randomAngle = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
                 duration = Random.Range(4f, 6f);
-                AddBlackBoard(randomAngel).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(randomAngel + 120).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(randomAngel + 240).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngle).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngle + 120).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngle + 240).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
 
 				break;
 			case 4:
 
-                randomAngel = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
+                randomAngle = Random.Range(0f, 360f) * (Random.Range(0, 2) == 0 ? -1 : 1);
                 duration = Random.Range(4f, 6f);
-                AddBlackBoard(randomAngel).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(randomAngel + 90).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(randomAngel + 180).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(randomAngel + 270).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngle).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngle + 90).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngle + 180).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(randomAngle + 270).DOLocalRotate(new Vector3(0, 360, 0), duration, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLoops(-1);
 
 				break;
 		}
 
 		int count = allMaterials.Length;
-		List<Material> materials = new List<Material>(allMaterials);
+		List<Material> unusedMaterials = new List<Material>(allMaterials);
 
-		List<Material> usedTemp = new List<Material>(5);
+		List<Material> usedMaterials = new List<Material>(5);
 		for (int j = 0; j < 5; j++) {
-			int random = Random.Range(0, materials.Count);
-			usedTemp.Add(materials[random]);
-			materials.RemoveAt(random);
+			int random = Random.Range(0, unusedMaterials.Count);
+			usedMaterials.Add(unusedMaterials[random]);
+			unusedMaterials.RemoveAt(random);
 		}
 		GameObject parent;
-		for (int i = 0; i < usedTemp.Count; i++) {
+		for (int i = 0; i < usedMaterials.Count; i++) {
 			parent = new GameObject("board" + i);
 			parent.transform.parent = transform;
 			parent.transform.localPosition = Vector3.zero;
@@ -99,14 +99,14 @@ public class BoardCreator : MonoBehaviour {
 
                 tempObj.transform.parent = parent.transform;
 				tempObj.transform.localPosition = Vector3.zero;
-				tempObj.transform.eulerAngles = new Vector3(0, randomList[j], 0);
-				tempObj.GetComponent<MeshRenderer>().material = usedTemp[i];
+				tempObj.transform.eulerAngles = new Vector3(0, angles[j], 0);
+				tempObj.GetComponent<MeshRenderer>().material = usedMaterials[i];
 			}
-			randomList.RemoveRange(0, childCount);
+			angles.RemoveRange(0, childCount);
 
 		}
 
-		count = randomList.Count;
+		count = angles.Count;
 		parent = new GameObject("emptyboard");
 		parent.transform.parent = transform;
 		parent.transform.localPosition = Vector3.zero;
@@ -122,14 +122,14 @@ public class BoardCreator : MonoBehaviour {
 			}
 			tempObj2.transform.parent = parent.transform;
 			tempObj2.transform.localPosition = Vector3.zero;
-			tempObj2.transform.eulerAngles = new Vector3(0, randomList[i], 0);
+			tempObj2.transform.eulerAngles = new Vector3(0, angles[i], 0);
 		}
-		randomList.RemoveRange(0, count);
+		angles.RemoveRange(0, count);
 
 		transform.Rotate(0, Random.Range(0, 360), 0);
 	}
 
-	Transform AddBlackBoard(float angel)
+	Transform AddBlackBoard(float angle)
     {
         GameObject parent = new GameObject("BlackBoard");
         parent.transform.parent = transform;
@@ -145,7 +145,7 @@ public class BoardCreator : MonoBehaviour {
         }
         tempObj.transform.parent = parent.transform;
         tempObj.transform.localPosition = Vector3.zero;
-        tempObj.transform.eulerAngles = new Vector3(0, angel, 0);
+        tempObj.transform.eulerAngles = new Vector3(0, angle, 0);
 
         return parent.transform;
     }
@@ -165,9 +165,9 @@ public class BoardCreator : MonoBehaviour {
 		for (int i = transform.childCount - 1; i >= 0; i--) {
 			Transform boardParent = transform.GetChild(i);
 			boardParent.SetParent(null);
-			Vector3 speed = boardParent.GetChild(0).GetChild(0).position;
-			speed.y = 0;
-			Vector3 endPos = speed.normalized * 10;
+			Vector3 direction = boardParent.GetChild(0).GetChild(0).position;
+			direction.y = 0;
+			Vector3 endPos = direction.normalized * 10;
 			endPos.y = boardParent.position.y;
 			Sequence seq = DOTween.Sequence();
 			seq.Append(boardParent.DOMove(endPos, 1f).SetEase(Ease.InExpo));

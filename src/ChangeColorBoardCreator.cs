@@ -13,22 +13,22 @@ public class ChangeColorBoardCreator : MonoBehaviour
         boardPool.RemoveAll(board => board == null);
         changeColorPool.RemoveAll(board => board == null);
         emptyBoardPool.RemoveAll(board => board == null);
-        List<float> randomList = new List<float>(16);
+        List<float> angles = new List<float>(16);
         for (int i = 0; i < 16; i++)
         {
-            randomList.Add(360f / 16 * i);
+            angles.Add(360f / 16 * i);
         }
 
 
-        GameObject parent2 = new GameObject("boardChangeColor");
-        parent2.transform.parent = transform;
-        parent2.transform.localPosition = Vector3.zero;
-        parent2.gameObject.tag = "ChangeColor";
+        GameObject changeColorParent = new GameObject("boardChangeColor");
+        changeColorParent.transform.parent = transform;
+        changeColorParent.transform.localPosition = Vector3.zero;
+        changeColorParent.gameObject.tag = "ChangeColor";
 
 
         GameObject tempObj;
-        int childCount2 = Random.Range(2, 4);
-        for (int j = 0; j < childCount2; j++)
+        int changeColorCount = Random.Range(2, 4);
+        for (int j = 0; j < changeColorCount; j++)
         {
             if (changeColorPool.Count > 0)
             {
@@ -42,11 +42,11 @@ public class ChangeColorBoardCreator : MonoBehaviour
             }
 
 
-            tempObj.transform.parent = parent2.transform;
+            tempObj.transform.parent = changeColorParent.transform;
             tempObj.transform.localPosition = Vector3.zero;
-            tempObj.transform.eulerAngles = new Vector3(0, randomList[j], 0);
+            tempObj.transform.eulerAngles = new Vector3(0, angles[j], 0);
         }
-        randomList.RemoveRange(0, childCount2);
+        angles.RemoveRange(0, changeColorCount);
 
 
         GameObject parent;
@@ -73,14 +73,14 @@ public class ChangeColorBoardCreator : MonoBehaviour
 
                 tempObj.transform.parent = parent.transform;
                 tempObj.transform.localPosition = Vector3.zero;
-                tempObj.transform.eulerAngles = new Vector3(0, randomList[j], 0);
+                tempObj.transform.eulerAngles = new Vector3(0, angles[j], 0);
                 tempObj.GetComponent<MeshRenderer>().material = blackMaterial;
             }
-            randomList.RemoveRange(0, childCount);
+            angles.RemoveRange(0, childCount);
         }
         if (hasSpace)
         {
-            int count = randomList.Count;
+            int count = angles.Count;
             parent = new GameObject("emptyboard");
             parent.transform.parent = transform;
             parent.transform.localPosition = Vector3.zero;
@@ -102,9 +102,9 @@ public class ChangeColorBoardCreator : MonoBehaviour
 
                 tempObj.transform.parent = parent.transform;
                 tempObj.transform.localPosition = Vector3.zero;
-                tempObj.transform.eulerAngles = new Vector3(0, randomList[i], 0);
+                tempObj.transform.eulerAngles = new Vector3(0, angles[i], 0);
             }
-            randomList.RemoveRange(0, count);
+            angles.RemoveRange(0, count);
         }
         else
         {
@@ -112,7 +112,7 @@ public class ChangeColorBoardCreator : MonoBehaviour
             parent.transform.parent = transform;
             parent.transform.localPosition = Vector3.zero;
             parent.gameObject.tag = "BlackBoard";
-            for (int j = 0; j < randomList.Count; j++)
+            for (int j = 0; j < angles.Count; j++)
             {
                 if (boardPool.Count > 0)
                 {
@@ -127,7 +127,7 @@ public class ChangeColorBoardCreator : MonoBehaviour
 
                 tempObj.transform.parent = parent.transform;
                 tempObj.transform.localPosition = Vector3.zero;
-                tempObj.transform.eulerAngles = new Vector3(0, randomList[j], 0);
+                tempObj.transform.eulerAngles = new Vector3(0, angles[j], 0);
                 tempObj.GetComponent<MeshRenderer>().material = blackMaterial;
             }
         }
@@ -161,9 +161,9 @@ public class ChangeColorBoardCreator : MonoBehaviour
             Transform boardParent = transform.GetChild(i);
             boardParent.SetParent(null);
 
-            Vector3 speed = boardParent.GetChild(0).GetChild(0).position;
-            speed.y = 0;
-            Vector3 endPos = speed.normalized * 10;
+            Vector3 direction = boardParent.GetChild(0).GetChild(0).position;
+            direction.y = 0;
+            Vector3 endPos = direction.normalized * 10;
             endPos.y = boardParent.position.y;
             Sequence seq = DOTween.Sequence();
             seq.Append(boardParent.DOMove(endPos, 1f).SetEase(Ease.InExpo));

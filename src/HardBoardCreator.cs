@@ -29,48 +29,48 @@ public class HardBoardCreator : MonoBehaviour
         boardPool.RemoveAll(board => board == null);
         emptyBoardPool.RemoveAll(board => board == null);
         blackBoardPool.RemoveAll(board => board == null);
-        List<float> angels = new List<float>(16);
+        List<float> angles = new List<float>(16);
         for (int i = 0; i < 16; i++)
         {
-            angels.Add(22.5f * i);
+            angles.Add(22.5f * i);
         }
 
         //get start positon
-        float startAngel = 0;
+        float startAngle = 0;
         float time = 2f;
         switch (blackCount)
         {
             case 1:
-                startAngel = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
+                startAngle = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
                 time = UnityEngine.Random.Range(2f, 3f);
-                AddBlackBoard(startAngel).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngle).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
                 break;
             case 2:
 
-                startAngel = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
+                startAngle = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
                 time = UnityEngine.Random.Range(3f, 5f);
-                AddBlackBoard(startAngel).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(startAngel + 180f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngle).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngle + 180f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
 
 
                 break;
             case 3:
 
-                startAngel = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
+                startAngle = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
                 time = UnityEngine.Random.Range(4f, 6f);
-                AddBlackBoard(startAngel).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(startAngel + 120f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(startAngel + 240f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngle).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngle + 120f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngle + 240f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
 
 
                 break;
             case 4:
-                startAngel = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
+                startAngle = UnityEngine.Random.Range(0f, 360f) * (UnityEngine.Random.Range(0, 2) == 0 ? -1 : 1);
                 time = UnityEngine.Random.Range(4f, 6f);
-                AddBlackBoard(startAngel).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(startAngel + 90f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(startAngel + 180f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
-                AddBlackBoard(startAngel + 270f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngle).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngle + 90f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngle + 180f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
+                AddBlackBoard(startAngle + 270f).DOLocalRotate(new Vector3(0f, 360f, 0f), time, RotateMode.LocalAxisAdd).SetEase(Ease.Linear).SetLoops(-1);
                 break;
         }
 
@@ -79,14 +79,14 @@ public class HardBoardCreator : MonoBehaviour
         //get color;
         int count = allMaterials.Length;
 
-        List<Material> AllMaterials = new List<Material>(allMaterials);
+        List<Material> unusedMaterials = new List<Material>(allMaterials);
 
-        List<Material> materials = new List<Material>(5);
+        List<Material> usedMaterials = new List<Material>(5);
         for (int i = 0; i < 5; i++)
         {
-            int index = UnityEngine.Random.Range(0, AllMaterials.Count);
-            materials.Add(AllMaterials[index]);
-            AllMaterials.RemoveAt(index);
+            int index = UnityEngine.Random.Range(0, unusedMaterials.Count);
+            usedMaterials.Add(unusedMaterials[index]);
+            unusedMaterials.RemoveAt(index);
 
         }
 
@@ -114,16 +114,16 @@ public class HardBoardCreator : MonoBehaviour
 
             board.transform.parent = parentObj.transform;
             board.transform.localPosition = Vector3.zero;
-            board.transform.eulerAngles = new Vector3(0, angels[i], 0);
+            board.transform.eulerAngles = new Vector3(0, angles[i], 0);
         }
-        angels.RemoveRange(0, count);
+        angles.RemoveRange(0, count);
 
 
         // add score boards
 
 
 
-        count = angels.Count;
+        count = angles.Count;
         for (int i = 0; i < count; i++)
         {
             parentObj = new GameObject("board" + i);
@@ -145,15 +145,15 @@ public class HardBoardCreator : MonoBehaviour
 
             board.transform.parent = parentObj.transform;
             board.transform.localPosition = Vector3.zero;
-            board.transform.eulerAngles = new Vector3(0, angels[i], 0);
-            board.GetComponent<MeshRenderer>().material = materials[i % materials.Count];
+            board.transform.eulerAngles = new Vector3(0, angles[i], 0);
+            board.GetComponent<MeshRenderer>().material = usedMaterials[i % usedMaterials.Count];
         }
 
-        angels.RemoveRange(0, count);
+        angles.RemoveRange(0, count);
         this.transform.Rotate(0, UnityEngine.Random.Range(0, 360), 0);
     }
 
-    private Transform AddBlackBoard(float angel)
+    private Transform AddBlackBoard(float angle)
     {
 
         GameObject parentObj = new GameObject("BlackBoard");
@@ -174,7 +174,7 @@ public class HardBoardCreator : MonoBehaviour
 
         board.transform.parent = parentObj.transform;
         board.transform.localPosition = Vector3.zero;
-        board.transform.eulerAngles = new Vector3(0, angel, 0);
+        board.transform.eulerAngles = new Vector3(0, angle, 0);
 
         return parentObj.transform;
 
