@@ -46,11 +46,9 @@ public class AndroidPlatformUtils:BasePlatformUtils {
 		}
 	}
 	public override bool IsNetworkAvailable() {
-		bool isNetworkAvailable = false;
 		using (AndroidJavaClass jc = new AndroidJavaClass("com.commons.unityplugin.UtilsForUnity")) {
-			isNetworkAvailable = jc.CallStatic<bool>("IsNetworkAvailable");
+			return jc.CallStatic<bool>("IsNetworkAvailable");
 		}
-		return isNetworkAvailable;
 	}
 	public override void LoadCBScreenAD(string adid, string appsign) {
 		using (AndroidJavaClass jc = new AndroidJavaClass("com.commons.unityplugin.UtilsForUnity")) {
@@ -68,11 +66,9 @@ public class AndroidPlatformUtils:BasePlatformUtils {
 		}
 	}
 	public override bool HasRewardAD() {
-		bool hasRewardAD = false;
 		using (AndroidJavaClass jc = new AndroidJavaClass("com.commons.unityplugin.UtilsForUnity")) {
-			hasRewardAD = jc.CallStatic<bool>("HasRewardAD");
+			return jc.CallStatic<bool>("HasRewardAD");
 		}
-		return hasRewardAD;
 	}
 	public override void RateGame(string appid) {
 		using (AndroidJavaClass jc = new AndroidJavaClass("com.commons.unityplugin.UtilsForUnity")) {
@@ -126,10 +122,8 @@ public class AndroidPlatformUtils:BasePlatformUtils {
 		}
 	}
 	public override bool CheckAppIsInstalledByPackgeName(string packgeName) {
-		bool isInstalled = false;
 		using (AndroidJavaClass jc = new AndroidJavaClass("com.commons.unityplugin.UtilsForUnity")) {
-			isInstalled = jc.CallStatic<bool>("CheckAppIsInstalledByPackgeName", packgeName);
+			return jc.CallStatic<bool>("CheckAppIsInstalledByPackgeName", packgeName);
 		}
-		return isInstalled;
 	}
 }

@@ -70,7 +70,6 @@ public class BoardCreator : MonoBehaviour {
 				break;
 		}
 
-		int count = allMaterials.Length;
 		List<Material> unusedMaterials = new List<Material>(allMaterials);
 
 		List<Material> usedMaterials = new List<Material>(5);
@@ -93,7 +92,7 @@ public class BoardCreator : MonoBehaviour {
 					tempObj.SetActive(true);
 					boardPool.Remove(tempObj);
 				} else {
-					tempObj = Instantiate(boardPrefab) as GameObject;
+					tempObj = Instantiate(boardPrefab);
 				}
 
 
@@ -106,7 +105,7 @@ public class BoardCreator : MonoBehaviour {
 
 		}
 
-		count = angles.Count;
+		int count = angles.Count;
 		parent = new GameObject("emptyboard");
 		parent.transform.parent = transform;
 		parent.transform.localPosition = Vector3.zero;
@@ -118,7 +117,7 @@ public class BoardCreator : MonoBehaviour {
 				tempObj2.SetActive(true);
 				emptyBoardPool.Remove(tempObj2);
 			} else {
-				tempObj2 = Instantiate(emptyBoardPrefab) as GameObject;
+				tempObj2 = Instantiate(emptyBoardPrefab);
 			}
 			tempObj2.transform.parent = parent.transform;
 			tempObj2.transform.localPosition = Vector3.zero;
@@ -141,7 +140,7 @@ public class BoardCreator : MonoBehaviour {
             tempObj.SetActive(true);
             blackBoardPool.Remove(tempObj);
         } else {
-            tempObj = Instantiate(blackBoardPrefab) as GameObject;
+            tempObj = Instantiate(blackBoardPrefab);
         }
         tempObj.transform.parent = parent.transform;
         tempObj.transform.localPosition = Vector3.zero;

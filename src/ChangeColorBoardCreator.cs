@@ -38,7 +38,7 @@ public class ChangeColorBoardCreator : MonoBehaviour
             }
             else
             {
-                tempObj = Instantiate(changeColorPrefab) as GameObject;
+                tempObj = Instantiate(changeColorPrefab);
             }
 
 
@@ -67,7 +67,7 @@ public class ChangeColorBoardCreator : MonoBehaviour
                 }
                 else
                 {
-                    tempObj = Instantiate(boardPrefab) as GameObject;
+                    tempObj = Instantiate(boardPrefab);
                 }
 
 
@@ -96,7 +96,7 @@ public class ChangeColorBoardCreator : MonoBehaviour
                 }
                 else
                 {
-                    tempObj = Instantiate(emptyBoardPrefab) as GameObject;
+                    tempObj = Instantiate(emptyBoardPrefab);
                 }
 
 
@@ -122,7 +122,7 @@ public class ChangeColorBoardCreator : MonoBehaviour
                 }
                 else
                 {
-                    tempObj = Instantiate(boardPrefab) as GameObject;
+                    tempObj = Instantiate(boardPrefab);
                 }
 
                 tempObj.transform.parent = parent.transform;

@@ -210,7 +210,7 @@ public class GameLogicDash : GameLogic
                     parent.gameObject.SendMessage("RecycleSameColorBoards", other.transform.parent.gameObject);
                     parent.SendMessage("BombBoards");
 
-                    particle.transform.position = ballRender.transform.position + new Vector3(0f, 0f, 0f);
+                    particle.transform.position = ballRender.transform.position;
                     particle.GetComponent<Renderer>().material = ballRender.material;
                     particle.Play();
 
@@ -233,7 +233,7 @@ public class GameLogicDash : GameLogic
                         parent.gameObject.SendMessage("RecycleSameColorBoards", other.transform.parent.gameObject);
                         parent.SendMessage("BombBoards");
 
-                        particle.transform.position = ballRender.transform.position + new Vector3(0f, 0f, 0f);
+                        particle.transform.position = ballRender.transform.position;
                         particle.GetComponent<Renderer>().material = ballRender.material;
                         particle.Play();
 
@@ -270,7 +270,7 @@ public class GameLogicDash : GameLogic
 
                     endPoint.material = ballRender.material;
 
-                    particle.transform.position = ballRender.transform.position + new Vector3(0f, 0f, 0f);
+                    particle.transform.position = ballRender.transform.position;
                     particle.GetComponent<Renderer>().material = ballRender.material;
                     particle.Play();
 

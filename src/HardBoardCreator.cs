@@ -77,8 +77,6 @@ public class HardBoardCreator : MonoBehaviour
 
 
         //get color;
-        int count = allMaterials.Length;
-
         List<Material> unusedMaterials = new List<Material>(allMaterials);
 
         List<Material> usedMaterials = new List<Material>(5);
@@ -91,10 +89,8 @@ public class HardBoardCreator : MonoBehaviour
         }
 
         //empty board count
-        count = UnityEngine.Random.Range(1, 3);
-        GameObject parentObj = null;
-
-        parentObj = new GameObject("emptyboard");
+        int count = UnityEngine.Random.Range(1, 3);
+        GameObject parentObj = new GameObject("emptyboard");
         parentObj.transform.parent = this.transform;
         parentObj.transform.localPosition = Vector3.zero;
         parentObj.gameObject.tag = "EmptyBoard";

@@ -10,21 +10,21 @@ public class InitGlobalObject : MonoBehaviour {
 
 		GameObject audioManagerGameObject = GameObject.Find (audioManagerPrefab.name);
 		if (audioManagerGameObject == null) {
-			audioManagerGameObject = Instantiate (audioManagerPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			audioManagerGameObject = Instantiate (audioManagerPrefab, Vector3.zero, Quaternion.identity);
 			audioManagerGameObject.name = audioManagerPrefab.name;
 			DontDestroyOnLoad (audioManagerGameObject);
 		}
 
 		GameObject crossPlatformGameObject = GameObject.Find (crossPlatformPrefab.name);
 		if (crossPlatformGameObject == null) {
-			crossPlatformGameObject = Instantiate (crossPlatformPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			crossPlatformGameObject = Instantiate (crossPlatformPrefab, Vector3.zero, Quaternion.identity);
 			crossPlatformGameObject.name = crossPlatformPrefab.name;
 			DontDestroyOnLoad (crossPlatformGameObject);
 		}
 
 		GameObject leanLocalizationGameObject = GameObject.Find (leanLocalizationPrefab.name);
 		if (leanLocalizationGameObject == null) {
-			leanLocalizationGameObject = Instantiate (leanLocalizationPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			leanLocalizationGameObject = Instantiate (leanLocalizationPrefab, Vector3.zero, Quaternion.identity);
 			leanLocalizationGameObject.name = leanLocalizationPrefab.name;
 			DontDestroyOnLoad (leanLocalizationGameObject);
 		}

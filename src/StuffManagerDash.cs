@@ -381,12 +381,10 @@ public class StuffManagerDash : MonoBehaviour {
         // Keeps the follow target's x and z in step with the reset camera.
         cameraOffset = cameraTransform.position;
         //回收所有木板
-        Transform temp;
         // Runs backward because RecycleBoards removes each entry from boardList.
         for (int i = boardList.Count - 1; i >= 0 ; i--)
         {
-            temp = boardList[i];
-            RecycleBoards(temp);
+            RecycleBoards(boardList[i]);
         }
         //更新关卡文本
         updateStageText();
