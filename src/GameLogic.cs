@@ -5,6 +5,6 @@ public class GameLogic : MonoBehaviour {
     /// <summary>
     /// 碰撞
     /// </summary>
-	public virtual void OnBallCollisonEnter(Collider other) {
+	public virtual void OnBallCollisionEnter(Collider other) {
 	}
 }

@@ -62,7 +62,7 @@ public class GameLogicDash : GameLogic
 
     Sequence restartBtSequence = null;
 
-    private bool buttonPaneShowed = false;
+    private bool buttonPanelShowed = false;
 
 
     private void OnEnable()
@@ -185,7 +185,7 @@ public class GameLogicDash : GameLogic
 
     }
 
-    public override void OnBallCollisonEnter(Collider other)
+    public override void OnBallCollisionEnter(Collider other)
     {
         if (other.transform.parent != null)
         {
@@ -204,7 +204,7 @@ public class GameLogicDash : GameLogic
 
                     showScoreTip("+" + (3 + stuffManager.CurrentStage - 1), other.transform.position.y);
 
-                    stuffManager.riseProgrees();
+                    stuffManager.riseProgress();
 
                     Transform parent = other.transform.parent.parent;
                     parent.gameObject.SendMessage("RecycleSameColorBoards", other.transform.parent.gameObject);
@@ -227,7 +227,7 @@ public class GameLogicDash : GameLogic
 
                         showScoreTip("+" + (2 + stuffManager.CurrentStage - 1), other.transform.position.y);
 
-                        stuffManager.riseProgrees();
+                        stuffManager.riseProgress();
 
                         Transform parent = other.transform.parent.parent;
                         parent.gameObject.SendMessage("RecycleSameColorBoards", other.transform.parent.gameObject);
@@ -255,7 +255,7 @@ public class GameLogicDash : GameLogic
 
                     showScoreTip("+" + (1 + stuffManager.CurrentStage - 1), other.transform.position.y);
 
-                    stuffManager.riseProgrees();
+                    stuffManager.riseProgress();
 
                     Transform parent = other.transform.parent.parent;
                     parent.gameObject.SendMessage("RecycleSameColorBoards", other.transform.parent.gameObject);
@@ -482,7 +482,7 @@ public class GameLogicDash : GameLogic
         overPanel.SetActive(false);
 
         buttonPanel.localScale = new Vector3(0f, 0f, 1f);
-        buttonPaneShowed = false;
+        buttonPanelShowed = false;
 
         ADManager.ShowScreenAD(false);
 
@@ -520,14 +520,14 @@ public class GameLogicDash : GameLogic
 
         buttonPanel.DOKill();
 
-        if (buttonPaneShowed)
+        if (buttonPanelShowed)
         {
-            buttonPaneShowed = false;
+            buttonPanelShowed = false;
             buttonPanel.DOScale(new Vector3(1f, 0f, 1f), 0.2f);
         }
         else
         {
-            buttonPaneShowed = true;
+            buttonPanelShowed = true;
             buttonPanel.DOScale(new Vector3(1f, 1f, 1f), 0.2f);
         }
 

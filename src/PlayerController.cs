@@ -122,7 +122,7 @@ public class PlayerController : MonoBehaviour {
         //游戏进行中
         if (TheGame.Instance.CurrentState == GameState.Playing)
         {
-            gameLogic.OnBallCollisonEnter(other);
+            gameLogic.OnBallCollisionEnter(other);
         }
     }
 }

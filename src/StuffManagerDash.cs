@@ -126,7 +126,7 @@ public class StuffManagerDash : MonoBehaviour {
     }
 
     //进度提升
-    public void riseProgrees()
+    public void riseProgress()
     {
         crashedBoardCount++;
         // For example, 5 of 20 broken gives 0.25.
@@ -318,29 +318,29 @@ public class StuffManagerDash : MonoBehaviour {
     /*
      * 回收木板到对应的对象池
      */
-    void RecycleBoards(Transform temp)
+    void RecycleBoards(Transform board)
     {
         //如果是变色木板
-        if (temp.gameObject.CompareTag("ChangeColor"))
+        if (board.gameObject.CompareTag("ChangeColor"))
         {
-            changeColorPool.Add(temp.gameObject);
+            changeColorPool.Add(board.gameObject);
         }
         else {
-            if (temp.gameObject.CompareTag("HardBoards"))
+            if (board.gameObject.CompareTag("HardBoards"))
             {
-                hardBoardPool.Add(temp.gameObject);
+                hardBoardPool.Add(board.gameObject);
             }
             else
             {
                 //回收木板
-                boardPool.Add(temp.gameObject);
+                boardPool.Add(board.gameObject);
             }
         }
         //通知木板被回收了
-        temp.gameObject.SendMessage("RecycleBoards");
+        board.gameObject.SendMessage("RecycleBoards");
         // The board receives the RecycleBoards message before it leaves boardList; Unity's
         // SendMessage logs an error by default if nothing on the object handles it.
-        boardList.Remove(temp);
+        boardList.Remove(board);
     }
 
     //更新摄像机位置
