@@ -93,7 +93,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J01_StartBuildsTheSavedStage()
+    public void StartBuildsTheSavedStage()
     {
         ClearPrefs(3);
         PlayerPrefs.SetInt(GameConstants.best_score_dashmode, 42);
@@ -119,7 +119,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J02_TapStartsTheRound()
+    public void TapStartsTheRound()
     {
         Start();
         Run("tap");
@@ -131,7 +131,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J03_TapWhilePlayingJumps()
+    public void TapWhilePlayingJumps()
     {
         Start();
         Run("tap");
@@ -145,7 +145,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J04_DragTurnsTheColumn()
+    public void DragTurnsTheColumn()
     {
         Start();
         Run("tap");
@@ -155,7 +155,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J05_TheColumnGrowsBelowTheFallingBall()
+    public void TheColumnGrowsBelowTheFallingBall()
     {
         Start(stage: 7, seed: 10);
         Transform blackBoard = GameObject.Find("BlackBoard").transform;
@@ -188,7 +188,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J06_APieceOfTheBallsColourScores()
+    public void APieceOfTheBallsColourScores()
     {
         Start();
         Run("tap");
@@ -203,7 +203,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J07_AChangeColourBoardScoresAndRecolours()
+    public void AChangeColourBoardScoresAndRecolours()
     {
         Start();
         Run("tap");
@@ -220,7 +220,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J08_AnEmptyPieceScoresOne()
+    public void AnEmptyPieceScoresOne()
     {
         Start();
         Run("tap");
@@ -233,7 +233,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J09_AWrongPieceEndsTheRound()
+    public void AWrongPieceEndsTheRound()
     {
         ClearPrefs(1);
         PlayerPrefs.SetInt(GameConstants.best_count_dashmode, 2);
@@ -261,7 +261,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J10_TheEndBoardFinishesTheStage()
+    public void TheEndBoardFinishesTheStage()
     {
         Start();
         Run("tap");
@@ -286,7 +286,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J11_RestartStartsANewRound()
+    public void RestartStartsANewRound()
     {
         Start();
         Run("tap");
@@ -304,7 +304,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J12_AVideoBringsTheBallBack()
+    public void AVideoBringsTheBallBack()
     {
         Start();
         Run("tap");
@@ -321,7 +321,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J13_TheLeaderboardButtonShowsTheLeaderboard()
+    public void TheLeaderboardButtonShowsTheLeaderboard()
     {
         Start();
         Run("press LeaderboardButton");
@@ -329,7 +329,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J14_SettingsOpensAndClosesTheButtonPanel()
+    public void SettingsOpensAndClosesTheButtonPanel()
     {
         Start();
         Transform panel = GameObject.Find("ButtonPanel").transform;
@@ -342,7 +342,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J15_RemoveAdsAndRestoreCloseAds()
+    public void RemoveAdsAndRestoreCloseAds()
     {
         foreach (string button in new[] { "RemoveAdsButton", "RestoreButton" })
         {
@@ -357,7 +357,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J16_TheRateButtonAsksToRate()
+    public void TheRateButtonAsksToRate()
     {
         Start();
         Run("press RateButton");
@@ -365,7 +365,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J17_TheSoundButtonTurnsSoundOff()
+    public void TheSoundButtonTurnsSoundOff()
     {
         Start();
         Run("press SoundButton");
@@ -380,7 +380,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J18_TheRatePanelAsksOnTheThirdStart()
+    public void TheRatePanelAsksOnTheThirdStart()
     {
         Start();
         Load();
@@ -404,7 +404,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J19_KeySSavesAScreenshot()
+    public void KeySSavesAScreenshot()
     {
         Start();
         const string folder = "/Users/devuser/Desktop";
@@ -438,7 +438,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J20_AndroidGoesThroughTheJavaPlugin()
+    public void AndroidGoesThroughTheJavaPlugin()
     {
         Start(platform: RuntimePlatform.Android);
         const string plugin = "AndroidJavaClass com.commons.unityplugin.UtilsForUnity.";
